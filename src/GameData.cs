@@ -191,7 +191,7 @@ public class GameData
         if (info.isSuccess == true)
         {
             // A restored purchase grants coins in the same way as a new purchase.
-            if (info.request == IxmezoPaymentGate.PAYMENT_REQUEST.REQ_BUY_ITEM || info.request == IxmezoPaymentGate.PAYMENT_REQUEST.REQ_RESTORE_ITEM)
+            if (info.request == IxmezoPaymentGate.PAYMENT_REQUEST.REQ_BUY_ITEM || info.request == IxmezoPaymentGate.PAYMENT_REQUEST.REQ_MISSING_PURCHASE)
             {
                 if (info.payments != null && info.payments.Length > 0)
                 {

@@ -1,5 +1,7 @@
 using System;
 
+namespace AOT;
+
 /// <summary>
 /// Marker attribute whose constructor ignores its type argument and stores nothing.
 /// </summary>

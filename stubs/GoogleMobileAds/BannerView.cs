@@ -1,0 +1,43 @@
+// Stand-in for the Google Mobile Ads plug-in's BannerView: a banner ad that loads and is shown or
+// hidden on the screen. The last banner made is BannerView.current, so the host can tell whether
+// it is showing.
+namespace GoogleMobileAds.Api
+{
+    public class BannerView
+    {
+        public static BannerView current { get; private set; }
+
+        public BannerView(string adUnitId, AdSize size, AdPosition position)
+        {
+            this.adUnitId = adUnitId;
+            this.size = size;
+            this.position = position;
+            current = this;
+        }
+
+        public string adUnitId { get; private set; }
+
+        public AdSize size { get; private set; }
+
+        public AdPosition position { get; private set; }
+
+        public AdRequest request { get; private set; }
+
+        public bool isShowing { get; private set; }
+
+        public void LoadAd(AdRequest request)
+        {
+            this.request = request;
+        }
+
+        public void Show()
+        {
+            isShowing = true;
+        }
+
+        public void Hide()
+        {
+            isShowing = false;
+        }
+    }
+}
