@@ -213,6 +213,12 @@ public class AdManager : MonoBehaviour
 
         // Initialize an InterstitialAd.
         this.interstitialAd = new InterstitialAd(adUnitId);
+        this.interstitialAd.AdLoaded += HandleInterstitialLoaded;
+        this.interstitialAd.AdFailedToLoad += HandleInterstitialFailedToLoad;
+        this.interstitialAd.AdOpened += HandleInterstitialOpened;
+        this.interstitialAd.AdClosing += HandleInterstitialClosing;
+        this.interstitialAd.AdClosed += HandleInterstitialClosed;
+        this.interstitialAd.AdLeftApplication += HandleInterstitialLeftApplication;
 
         // Load an interstitial ad.
         this.interstitialAd.LoadAd(createAdRequest());

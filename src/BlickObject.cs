@@ -24,7 +24,7 @@ public class BlickObject : MonoBehaviour {
 		count += Time.deltaTime;
 		if(count > delay)count = 0f;
 		Debug.Log(count > delay/2);
-		gameObject.SetActive(count > delay/2);
+		spr.enabled = count > delay/2;
 	}
 	
 	private void StartBlink(){
@@ -37,6 +37,6 @@ public class BlickObject : MonoBehaviour {
 	/// </summary>
 	private void StopBlink(){
 		isBlink = false;
-		gameObject.SetActive(true);
+		spr.enabled = true;
 	}
 }

@@ -20,11 +20,13 @@ public class PopupManager : MonoBehaviour
 
     public void ShowMessage(string message, System.Action okFunc, System.Action cancelfunc)
     {
+        isWaitPopup = false;
         messagePopup.Show(message, okFunc, cancelfunc);
     }
 
     public void ShowMessage(string message, System.Action okFunc)
     {
+        isWaitPopup = false;
         messagePopup.Show(message, okFunc);
     }
 

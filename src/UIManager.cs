@@ -108,12 +108,14 @@ public class UIManager : MonoBehaviour
 	{
 		// Once the counter is below zero and a Unity ad can play, the restart waits for the ad. If
 		// no ad is available, it restarts at once.
+		retryCount--;
 		if(retryCount < 0)
 		{
 			if(AdManager.instance.CheckUnityAdAble())
 			{
 				// Sets the new countdown before the ad starts.
 				retryCount = Random.RandomRange(5,10);
+				AdManager.instance.onAdViewComplete = AdComplete;
 				AdManager.instance.PlayUnityAd();
 				return;
 			}
@@ -124,6 +126,7 @@ public class UIManager : MonoBehaviour
 	}
 	
 	private void _RestartGame(){
+		curState = STATE.PLAY_GAME;
 		titlePanel.Hide();
 		GameManager.instance.ShowFoods();
 		gameUIPanel.Show();

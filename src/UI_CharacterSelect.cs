@@ -29,9 +29,9 @@ public class UI_CharacterSelect : PanelView {
 	{
 		base.Show();
 		
-		SetButton();
 		// Browsing starts from the saved character each time the panel opens.
 		charIndex = GameData.instance.charIndex;
+		SetButton();
 		SelectCharator();
 		coinDisplay.SetCoin(GameData.instance.coin);
 	}

@@ -15,8 +15,6 @@ public static class Play
         dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA", dataFolder);
         Engine.Reset();
-        UnityEngine.Advertisements.Advertisement.isReady = true;
-        UnityEngine.Advertisements.Advertisement.nextResult = UnityEngine.Advertisements.ShowResult.Finished;
         Scenes.Register();
         Application.LoadLevel(scene);
         Engine.Frame();
@@ -49,23 +47,64 @@ public static class Play
         Command("key", key);
     }
 
-    /// <summary>Runs one host command, which must find its object, then one frame.</summary>
-    public static void Command(string command, string arg)
+    /// <summary>Runs one host command, which must find its object, then one frame; returns what was printed.</summary>
+    public static string Command(string command, string arg)
+    {
+        string output = Output(() => Program.Run(command, arg));
+        Assert.DoesNotContain("no visible", output);
+        Engine.Frame();
+        Assert.Empty(Engine.exceptions);
+        return output;
+    }
+
+    public static string Output(Action action)
     {
         StringWriter output = new StringWriter();
         TextWriter stdout = Console.Out;
         Console.SetOut(output);
         try
         {
-            Program.Run(command, arg);
+            action();
         }
         finally
         {
             Console.SetOut(stdout);
         }
-        Assert.DoesNotContain("no visible", output.ToString());
-        Engine.Frame();
-        Assert.Empty(Engine.exceptions);
+        return output.ToString();
+    }
+
+    public static FoodBlock Front(int index = 0)
+    {
+        return Engine.allObjects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<FoodBlock>()).First(b => b != null && b.index == index);
+    }
+
+    /// <summary>Taps the pad(s) that the front block wants, count times; each must score.</summary>
+    public static void Eat(int count = 1)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            int score = GameManager.instance.gameScore;
+            GameManager.BLOCK_VALUE value = Front().blockValue;
+            if (value == GameManager.BLOCK_VALUE.DOUBLE)
+            {
+                Command("press", "leftPad");
+                Command("press", "rightPad");
+                Command("release", "leftPad");
+                Command("release", "rightPad");
+            }
+            else
+            {
+                Tap(value == GameManager.BLOCK_VALUE.LEFT ? "leftPad" : "rightPad");
+            }
+            Assert.Equal(score + 1, GameManager.instance.gameScore);
+        }
+    }
+
+    /// <summary>Taps a wrong pad (a lone pad on a DOUBLE block misses when its 0.1 s runs out).</summary>
+    public static void Miss()
+    {
+        Tap(Front().blockValue == GameManager.BLOCK_VALUE.RIGHT ? "leftPad" : "rightPad");
+        Wait(0.2f);
     }
 
     public static string Show()

@@ -6,12 +6,19 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using com.ixmezo.ixmezobase;
+using UnityEngine;
 
 namespace com.ixmezo.gcm
 {
     public class GcmManager
     {
         private static GcmManager instance;
+
+        static GcmManager()
+        {
+            // A fresh start of the engine (Engine.Reset) is a fresh device.
+            Engine.resetting += () => instance = null;
+        }
 
         private readonly Dictionary<int, Alarm> alarms = new Dictionary<int, Alarm>();
         private int nextAlarmId = 1;

@@ -6,12 +6,19 @@ using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
+using UnityEngine;
 
 namespace com.ixmezo.ixmezobase
 {
     public class IxmezoMainActivity
     {
         public static IxmezoMainActivity ixmezoActivity = new IxmezoMainActivity();
+
+        static IxmezoMainActivity()
+        {
+            // A fresh start of the engine (Engine.Reset) is a fresh launch.
+            Engine.resetting += () => ixmezoActivity = new IxmezoMainActivity();
+        }
 
         private string execParam = Environment.GetEnvironmentVariable("IXMEZO_EXEC_PARAM") ?? string.Empty;
         private bool autoTime = true;

@@ -5,12 +5,19 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 
 namespace com.ixmezo.billing
 {
     public class PlayStorePlugin
     {
         private static PlayStorePlugin instance;
+
+        static PlayStorePlugin()
+        {
+            // A fresh start of the engine (Engine.Reset) is a fresh device.
+            Engine.resetting += () => instance = null;
+        }
 
         private readonly List<Purchase> owned = new List<Purchase>();
         private string listener;

@@ -9,6 +9,12 @@ namespace com.ixmezo.webview
     {
         private static WebViewManager instance;
 
+        static WebViewManager()
+        {
+            // A fresh start of the engine (Engine.Reset) is a fresh device.
+            Engine.resetting += () => instance = null;
+        }
+
         private string listener;
 
         public static WebViewManager getInstance()

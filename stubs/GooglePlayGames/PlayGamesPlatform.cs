@@ -16,6 +16,16 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Instance { get; private set; }
 
+        static PlayGamesPlatform()
+        {
+            // A fresh start of the engine (Engine.Reset) starts a fresh platform too.
+            Engine.resetting += () =>
+            {
+                Instance = null;
+                DebugLogEnabled = false;
+            };
+        }
+
         private readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
         private readonly Dictionary<string, long> scores = new Dictionary<string, long>();
         private readonly Dictionary<string, double> progress = new Dictionary<string, double>();

@@ -22,6 +22,16 @@ namespace UnityEngine.Advertisements
         public static bool isReady = true;
         public static ShowResult nextResult = ShowResult.Finished;
 
+        static Advertisement()
+        {
+            // A fresh start of the engine (Engine.Reset) brings the plain service back.
+            Engine.resetting += () =>
+            {
+                isReady = true;
+                nextResult = ShowResult.Finished;
+            };
+        }
+
         public static bool IsReady(string zoneId)
         {
             return isReady;

@@ -7,6 +7,11 @@ namespace UnityEngine
 {
     public static class Social
     {
+        static Social()
+        {
+            Engine.resetting += () => Active = null;
+        }
+
         public static ISocialPlatform Active { get; set; }
 
         public static ILocalUser localUser
