@@ -141,6 +141,7 @@ public static class Scenes
         foreach (UISpriteAnim_custom touch in new[] { gameUI.leftTouch, gameUI.rightTouch })
         {
             touch.mSprite = touch.gameObject.AddComponent<UISprite>();
+            touch.mSprite.spriteName = "touch_0";
             touch.mSpriteNames.AddRange(new[] { "touch_0", "touch_1" });
             touch.mFPS = 4;
             touch.autoStart = true;

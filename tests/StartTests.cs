@@ -80,6 +80,20 @@ public class StartTests
     }
 
     [Fact]
+    public void LoneTapOnDoubleBlockEndsRunWhenItsTenthOfASecondRunsOut()
+    {
+        Play.Start();
+        Play.Click("startBtn");
+        Play.Eat(10);
+        Play.Front().SetBlock(GameManager.BLOCK_VALUE.DOUBLE);
+        Play.Command("press", "leftPad");
+        Play.Wait(0.05f);
+        Assert.Equal(UIManager.STATE.PLAY_GAME, UIManager.instance.curState);
+        Play.Wait(0.1f);
+        Assert.Equal(UIManager.STATE.RESULT, UIManager.instance.curState);
+    }
+
+    [Fact]
     public void GameOverShowsSavedResultsThenRestartBeginsTutorial()
     {
         Play.Start();
@@ -203,6 +217,9 @@ public class StartTests
             Assert.Equal("OK", Play.Text("okBtnLabel"));
             Assert.Equal("title_en", Play.Find<UISprite>("titleSpr").spriteName);
             Assert.Equal("-", LocalizationManager.instance.getText("NO_SUCH_KEY"));
+            // A text missing in the asked language falls back to the default language (Korean here).
+            LocalizationManager.instance.setText("ONLY_KO", "하나", LocalizationManager.LOCALIZATION.ko_kr);
+            Assert.Equal("하나", LocalizationManager.instance.getText("ONLY_KO"));
         }
         finally
         {

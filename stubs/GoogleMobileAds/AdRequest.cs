@@ -15,16 +15,6 @@ namespace GoogleMobileAds.Api
             testDevices = new List<string>(builder.testDevices);
         }
 
-        public IReadOnlyList<string> Keywords
-        {
-            get { return keywords; }
-        }
-
-        public IReadOnlyList<string> TestDevices
-        {
-            get { return testDevices; }
-        }
-
         public class Builder
         {
             internal readonly List<string> keywords = new List<string>();

@@ -4,20 +4,7 @@ namespace GoogleMobileAds.Api
 {
     public class AdSize
     {
-        public static readonly AdSize SmartBanner = new AdSize(0, 0, true);
-
-        private AdSize(int width, int height, bool isSmartBanner)
-        {
-            Width = width;
-            Height = height;
-            IsSmartBanner = isSmartBanner;
-        }
-
-        public int Width { get; private set; }
-
-        public int Height { get; private set; }
-
-        public bool IsSmartBanner { get; private set; }
+        public static readonly AdSize SmartBanner = new AdSize();
     }
 
     public enum AdPosition

@@ -16,25 +16,13 @@ namespace GoogleMobileAds.Api
 
         public BannerView(string adUnitId, AdSize size, AdPosition position)
         {
-            this.adUnitId = adUnitId;
-            this.size = size;
-            this.position = position;
             current = this;
         }
-
-        public string adUnitId { get; private set; }
-
-        public AdSize size { get; private set; }
-
-        public AdPosition position { get; private set; }
-
-        public AdRequest request { get; private set; }
 
         public bool isShowing { get; private set; }
 
         public void LoadAd(AdRequest request)
         {
-            this.request = request;
         }
 
         public void Show()

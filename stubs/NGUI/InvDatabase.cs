@@ -25,25 +25,12 @@ public class InvDatabase : MonoBehaviour
 
     private void Awake()
     {
-        Register();
-    }
-
-    private void OnEnable()
-    {
-        Register();
+        mList.Add(this);
     }
 
     private void OnDestroy()
     {
         mList.Remove(this);
-    }
-
-    private void Register()
-    {
-        if (!mList.Contains(this))
-        {
-            mList.Add(this);
-        }
     }
 
     /// <summary>

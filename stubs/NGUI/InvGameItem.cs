@@ -5,23 +5,13 @@ using System;
 [Serializable]
 public class InvGameItem
 {
+    // Twelve grades, from the worst to the best.
     public enum Quality
     {
-        Broken,
-        Cursed,
-        Damaged,
-        Worn,
-        Sturdy,
-        Polished,
-        Improved,
-        Crafted,
-        Superior,
-        Enchanted,
-        Epic,
-        Legendary,
+        Grade1, Grade2, Grade3, Grade4, Grade5, Grade6, Grade7, Grade8, Grade9, Grade10, Grade11, Grade12
     }
 
-    public Quality quality = Quality.Sturdy;
+    public Quality quality = Quality.Grade5;
     public int itemLevel = 1;
 
     private int mBaseItemID;
