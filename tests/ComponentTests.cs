@@ -51,7 +51,7 @@ public class ComponentTests
 
         Assert.Equal(new[] { "High", "Low", null }, OpenShop(new Uri(list).AbsoluteUri));
         Assert.Equal(57, Play.Find<UITexture>("icon_0").mainTexture.width);
-        Assert.Contains("OpenURL market://high", Play.Output(() => Program.Run("click", "icon_0")));
+        Assert.Contains("OpenURL market://high", Play.Command("click", "icon_0"));
 
         string data = Environment.GetEnvironmentVariable("GAME_DATA");
         Assert.Equal(new[] { "High", "Low", null }, OpenShop(null, data));
@@ -60,7 +60,7 @@ public class ComponentTests
 
         UISimpleLinkBtn link = Play.Find<UISimpleLinkBtn>("icon_1");
         link.SetLinkBtn("example.com/app");
-        Assert.Contains("OpenURL http://example.com/app", Play.Output(() => Program.Run("click", "icon_1")));
+        Assert.Contains("OpenURL http://example.com/app", Play.Command("click", "icon_1"));
         link.SetLinkBtn("https://example.com/app");
         Assert.Equal("https://example.com/app", link.linkURL);
         link.SetLinkBtn("");

@@ -52,9 +52,15 @@ public static class Play
     {
         string output = Output(() => Program.Run(command, arg));
         Assert.DoesNotContain("no visible", output);
+        Frame();
+        return output;
+    }
+
+    /// <summary>Runs one frame, in which the game's code must throw nothing.</summary>
+    public static void Frame()
+    {
         Engine.Frame();
         Assert.Empty(Engine.exceptions);
-        return output;
     }
 
     public static string Output(Action action)

@@ -45,7 +45,7 @@ public class ShopAdsTests
             Assert.Equal(100 + coins, GameData.instance.coin);
 
             IxmezoPaymentGate.instance.reqMissingItems();
-            Frame();
+            Play.Frame();
             Assert.Null(IxmezoPaymentGate.instance.getPaymentInfoByOrderId(order));
         }
         finally
@@ -67,7 +67,7 @@ public class ShopAdsTests
 
             IxmezoPaymentGate gate = IxmezoPaymentGate.instance;
             gate.reqMissingItems();
-            Frame();
+            Play.Frame();
             Assert.Equal(100, GameData.instance.coin);
             PaymentInfo byOrder = gate.getPaymentInfoByOrderId(order);
             Assert.Equal("ff_coin_14000", byOrder.productId);
@@ -200,7 +200,7 @@ public class ShopAdsTests
         string data = "{\"packageName\":\"com.ixmezo.feed\",\"orderId\":\"" + order + "\",\"productId\":\"" + product + "\",\"developerPayload\":\"\"}";
         byte[] signature = signer.SignData(Encoding.ASCII.GetBytes(data), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1);
         PlayStorePlugin.getInstance().completePurchase(data, Convert.ToBase64String(signature));
-        Frame();
+        Play.Frame();
         return order;
     }
 
@@ -211,12 +211,6 @@ public class ShopAdsTests
         Play.Miss();
         Play.Wait(2f);
         Assert.True(Play.Find<UI_GameOverPanel>().gameObject.activeSelf);
-    }
-
-    static void Frame()
-    {
-        Engine.Frame();
-        Assert.Empty(Engine.exceptions);
     }
 
     static double Progress(string achievement)

@@ -70,16 +70,7 @@ namespace GooglePlayGames
         public void ReportScore(long score, string board, Action<bool> callback)
         {
             bool done = user.authenticated;
-
-            if (done)
-            {
-                long best;
-                if (!scores.TryGetValue(board, out best) || score > best)
-                {
-                    scores[board] = score;
-                }
-            }
-
+            if (done) KeepHighest(scores, board, score);
             Log("score " + score + " for " + board + (done ? " reported" : " not reported: not signed in"));
             Answer(callback, done);
         }
@@ -87,16 +78,7 @@ namespace GooglePlayGames
         public void ReportProgress(string achievementID, double value, Action<bool> callback)
         {
             bool done = user.authenticated;
-
-            if (done)
-            {
-                double highest;
-                if (!progress.TryGetValue(achievementID, out highest) || value > highest)
-                {
-                    progress[achievementID] = value;
-                }
-            }
-
+            if (done) KeepHighest(progress, achievementID, value);
             Log("progress " + value + " for " + achievementID + (done ? " reported" : " not reported: not signed in"));
             Answer(callback, done);
         }
@@ -124,6 +106,15 @@ namespace GooglePlayGames
             foreach (KeyValuePair<string, double> entry in progress)
             {
                 Debug.Log("Achievement " + entry.Key + ": " + entry.Value + "%");
+            }
+        }
+
+        private static void KeepHighest<T>(Dictionary<string, T> kept, string id, T value) where T : IComparable<T>
+        {
+            T highest;
+            if (!kept.TryGetValue(id, out highest) || value.CompareTo(highest) > 0)
+            {
+                kept[id] = value;
             }
         }
 

@@ -52,7 +52,6 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in objects.ToArray()) Destroy(go);
-            objects.Clear();
             invokes.Clear();
             coroutines.Clear();
             posted.Clear();
@@ -63,7 +62,6 @@ namespace UnityEngine
             loadedScene = null;
             quit = false;
             Time.time = 0;
-            Time.frameCount = 0;
             resetting();
         }
 
@@ -119,7 +117,6 @@ namespace UnityEngine
         public static void Frame()
         {
             inFrame = true;
-            Time.frameCount++;
             Time.time += Time.deltaTime;
             keysDown.Clear();
             keysDown.UnionWith(keysPressed);

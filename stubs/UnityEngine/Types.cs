@@ -160,8 +160,6 @@ namespace UnityEngine
         public static float deltaTime { get { return 1f / 60f; } }
 
         public static float time { get; internal set; }
-
-        public static int frameCount { get; internal set; }
     }
 
     public enum KeyCode
@@ -255,7 +253,6 @@ namespace UnityEngine
 
     public class AsyncOperation
     {
-        public bool isDone { get; internal set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
