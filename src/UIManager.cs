@@ -160,6 +160,7 @@ public class UIManager : MonoBehaviour
 	}
 	
 	private void ShowGameOver(){
+		if(curState != STATE.RESULT) return;
 		titlePanel.Hide();
 		gameUIPanel.Hide();
 		characterPanel.Hide();

@@ -171,10 +171,14 @@ public class StartTests
         Play.Click("startBtn");
         Play.Eat(10);
         Play.Miss();
-        Play.Wait(1f);
+        // Escape within the second before the results: the results must not come up over the title.
         Play.Key("Escape");
         Assert.Equal(UIManager.STATE.TITLE, UIManager.instance.curState);
         Assert.True(Shown("startBtn"));
+        Play.Wait(2f);
+        Assert.Equal(UIManager.STATE.TITLE, UIManager.instance.curState);
+        Assert.True(Shown("startBtn"));
+        Assert.False(Play.Find<UI_GameOverPanel>().isShow);
 
         Play.Click("charSelectBtn");
         Play.Click("nextBtn");
