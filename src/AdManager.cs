@@ -141,6 +141,10 @@ public class AdManager : MonoBehaviour
 
     public void ShowInterAd(bool isCheck = true)
     {
+        if(interstitialAd == null)
+        {
+            return;
+        }
         TimeSpan span = DateTime.Now - lastInterAdTime;
          
         // With isCheck, an interstitial shows only if more than five minutes have passed since the

@@ -46,6 +46,7 @@ public class IxmezoGate : MonoBehaviour {
 	void Start(){
 		if(_instance != null && _instance != this){
 			DestroyImmediate(base.gameObject, true);
+			return;
 		}
 		init();	
 	}

@@ -70,11 +70,10 @@ public class LocalizationManager : MonoBehaviour
 
 
 
-        // Running init again replaces both lists, so earlier registered labels and sprites are no
-        // longer refreshed.
         localLabelList = new List<LocalizationLabel>();
         localSprList = new List<LocalizationSprite>();
 
+        _isInit = true;
         return true;
     }
 
@@ -123,6 +122,7 @@ public class LocalizationManager : MonoBehaviour
     {
         if (localLabelList != null)
         {
+            localLabelList.RemoveAll(label => label == null);
             foreach (LocalizationLabel label in localLabelList)
             {
                 label.setLocalization();
@@ -131,6 +131,7 @@ public class LocalizationManager : MonoBehaviour
 
         if (localSprList != null)
         {
+            localSprList.RemoveAll(spr => spr == null);
             foreach (LocalizationSprite spr in localSprList)
             {
                 spr.setLocalization();
@@ -165,7 +166,7 @@ public class LocalizationManager : MonoBehaviour
                 if (string.IsNullOrEmpty(text))
                 {
 					Debug.LogError(string.Format("langStr : {0} is not Contain.", langStr));
-					return GetPropertyValue(data, defaultLocal.ToString()).Replace("#n#", "\n");
+					return (GetPropertyValue(data, defaultLocal.ToString()) ?? string.Empty).Replace("#n#", "\n");
 				}
                 else
                 {
@@ -282,6 +283,7 @@ public class LocalizationManager : MonoBehaviour
                         langData.spriteName = data.spriteName;
                         langData.xScale = data.xScale;
                         langData.yScale = data.yScale;
+                        return;
                     }
 
                 }

@@ -70,26 +70,27 @@ public class MessagePopup : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The handler runs before Hide, so a handler that shows this popup again gets hidden straight
-	/// away.
+	/// Hide runs before the handler, so a handler can show this popup again.
 	/// </summary>
 	private void OnClickOk(){
-		if(okHandler != null)
-		{
-			okHandler();
-		}
+		Action handler = okHandler;
 		okHandler = null;
 		Hide();
+		if(handler != null)
+		{
+			handler();
+		}
 		SoundManager.instance.BtnSound();
 	}
 	
 	private void OnClickCancel(){
-		if(cancelHandler != null)
-		{
-			cancelHandler();
-		}
+		Action handler = cancelHandler;
 		cancelHandler = null;
 		Hide();
+		if(handler != null)
+		{
+			handler();
+		}
 		SoundManager.instance.BtnSound();
 	}
 }

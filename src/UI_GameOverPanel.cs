@@ -91,9 +91,9 @@ public class UI_GameOverPanel : PanelView {
 			// UpdateInfo runs on OK, after the coins below have been added and saved.
 			PopupManager.instance.ShowMessage(string.Format(LocalizationManager.instance.getText("SUCCESS_COMPLETE_AD"), 20), UpdateInfo);
 			GameData.instance.addCoin(20);
+			GameData.instance.userData.showAd_Count++;
 			GameData.instance.saveGameData();
 			
-			GameData.instance.userData.showAd_Count++;
 			// Progress against 10, 30 and 50 views. At 15 views this gives 150 %, 50 % and 30 %.
 			Social.ReportProgress(achievement_showAD_1, GameData.instance.userData.showAd_Count*100f/10, (s)=>{});
 			Social.ReportProgress(achievement_showAD_2, GameData.instance.userData.showAd_Count*100f/30, (s)=>{});

@@ -161,6 +161,11 @@ public class ShopAdsTests
         Assert.Equal(1, opened);
         AdManager.instance.ShowInterAd(false);
         Assert.Equal(2, opened);
+        // Without AdMob no interstitial is made, and a call shows nothing.
+        AdManager noAdmob = new GameObject("noAdmob").AddComponent<AdManager>();
+        noAdmob.usingAdmob = false;
+        noAdmob.Init();
+        noAdmob.ShowInterAd(false);
     }
 
     [Fact]

@@ -224,6 +224,12 @@ public class StartTests
             // A text missing in the asked language falls back to the default language (Korean here).
             LocalizationManager.instance.setText("ONLY_KO", "하나", LocalizationManager.LOCALIZATION.ko_kr);
             Assert.Equal("하나", LocalizationManager.instance.getText("ONLY_KO"));
+            LocalizationManager.instance.setText("EMPTY", "", LocalizationManager.LOCALIZATION.en_us);
+            Assert.Equal("", LocalizationManager.instance.getText("EMPTY"));
+            // A destroyed label drops out; the others still follow the language.
+            UnityEngine.Object.Destroy(Play.Find<LocalizationLabel>("startBtnLabel").gameObject);
+            LocalizationManager.instance.setLocalization("ko_kr");
+            Assert.Equal("확인", Play.Text("okBtnLabel"));
         }
         finally
         {
