@@ -307,7 +307,7 @@ public class GameManager : MonoBehaviour
         if (currentTutorialStep == null)
         {
             currentTutorialStep = new List<BLOCK_VALUE>();
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < tutorial_steps.Length; i++)
             {
                 currentTutorialStep.Add(tutorial_steps[i]);
             }

@@ -45,7 +45,7 @@ public class IxmezoGate : MonoBehaviour {
 	}
 	void Start(){
 		if(_instance != null && _instance != this){
-			DestroyImmediate(base.gameObject, true);
+			DestroyImmediate(gameObject, true);
 			return;
 		}
 		init();	

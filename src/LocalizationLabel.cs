@@ -34,10 +34,9 @@ public class LocalizationLabel : MonoBehaviour
         {
             label = GetComponent<UILabel>();
         }
-        LocalizationLabel cur = this;
         string text = LocalizationManager.instance.getText(key, lang);
         // textData gets the same resolved text, with "#n#" already turned into newlines.
         label.text = text;
-        cur.textData = text;
+        textData = text;
     }
 }
